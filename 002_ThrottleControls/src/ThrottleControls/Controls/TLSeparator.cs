@@ -14,8 +14,7 @@ namespace ThrottleControls.Controls
 
         public override void Paint(Graphics g, Point offset)
         {
-            g.DrawImage(RS.separator, new Rectangle(offset.X + X, offset.Y + Y, Width, Height),
-                new Rectangle(0, 0, RS.separator.Width, RS.separator.Height), GraphicsUnit.Pixel);
+            g.DrawImage(RS.separator, new Rectangle(offset.X + X, offset.Y + Y, Width, Height));
         }
     }
 }
