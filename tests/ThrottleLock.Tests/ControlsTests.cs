@@ -17,7 +17,7 @@ namespace ThrottleLock.Tests
 
         static Point InDialog(TLDialog d, TLHorizontalPanel row, int control)
         {
-            return UI.Plus(UI.Plus(UI.Centre(row.Controls[control]), row), d.MainPanel);
+            return UI.At(d.MainPanel, row.Controls[control]).Value;
         }
 
         [Fact]
@@ -43,7 +43,7 @@ namespace ThrottleLock.Tests
             Assert.True(c.Bottom <= a.Top);
 
             TLCheckBox box = (TLCheckBox)a.Controls[0];
-            UI.Tap(d, UI.Plus(UI.Plus(UI.Plus(UI.Centre(box.Controls[1]), box), a), d.MainPanel)); // uncheck A
+            UI.Tap(d, UI.At(d.MainPanel, box.Controls[1]).Value); // uncheck A
             Assert.Equal("C", d.Value);
             d.Close();
         }
@@ -54,8 +54,7 @@ namespace ThrottleLock.Tests
             TLCheckBox box = new TLCheckBox();
             box.Width = 200;
             TLButton image = (TLButton)box.Controls[1];
-            Point p = UI.Centre(image);
-            p.Offset(box.X, box.Y);
+            Point p = UI.At(box, image).Value;
             Bitmap off = RS.CheckBox_Off;
 
             box.MouseDown(p); box.Click(p); box.MouseUp(p);
@@ -96,7 +95,7 @@ namespace ThrottleLock.Tests
             Assert.Equal(combo.Controls[0].Bottom, combo.Controls[1].Y);
             Assert.Equal(combo.Controls[1].Bottom + 5, combo.Height);
 
-            Tap(combo, new Point(100, combo.Y + UI.Centre(combo.Controls[1]).Y));
+            Tap(combo, UI.At(combo, combo.Controls[1]).Value);
             Assert.Equal("one", combo.Value);
             Assert.Equal("one-name", combo.Name);
             Assert.False(combo.Controls[1].Visible);

@@ -1,7 +1,11 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
+using ThrottleControls.Controls;
 using Xunit;
 
 // Mono's Windows Forms is not thread-safe.
@@ -35,48 +39,89 @@ namespace ThrottleLock.Tests
         }
 
         /// <summary>
-        /// Runs action, and when it opens a modal form (a dialog or a message box) hands that form
-        /// to answer, which must close it. Returns the text of the form's labels.
+        /// Centre of target, in the coordinates of the parent of root (for a dialog's MainPanel:
+        /// the dialog's), or null when target is not inside root.
         /// </summary>
-        public static string Answer(Action action, Action<Form> answer)
+        public static Point? At(TLContainer root, TLControl target)
         {
-            string text = null;
-            int before = Application.OpenForms.Count;
-            Timer t = new Timer();
+            foreach (TLControl c in root.Controls)
+            {
+                Point? p = c == target ? new Point(c.X + c.Width / 2, c.Y + c.Height / 2)
+                    : c is TLContainer ? At((TLContainer)c, target) : null;
+                if (p != null)
+                    return new Point(p.Value.X + root.X, p.Value.Y + root.Y);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Runs action, and hands each modal form it opens (a dialog or a message box), in turn, to
+        /// the next of answers, which must close it. Returns the texts the forms showed, one a line.
+        /// </summary>
+        public static string Answer(Action action, params Action<Form>[] answers)
+        {
+            string text = "";
+            int before = Application.OpenForms.Count, next = 0;
+            Form answered = null;
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
             t.Interval = 100;
             t.Tick += delegate
             {
-                if (Application.OpenForms.Count <= before) return;
-                t.Stop();
-                Form f = Application.OpenForms[Application.OpenForms.Count - 1];
-                text = TextOf(f);
-                answer(f);
+                Form f = Application.OpenForms.Count > before ? Application.OpenForms[Application.OpenForms.Count - 1] : null;
+                if (f == null || f == answered || next >= answers.Length) return;
+                answered = f;
+                FieldInfo message = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                text += (message != null ? (string)message.GetValue(f) : f.Text) + "\n";
+                answers[next++](f);
             };
             t.Start();
             action();
             t.Stop();
+            Assert.Equal(answers.Length, next);
             return text;
         }
 
-        static string TextOf(Control c)
+        /// <summary>
+        /// Clicks the button of a message box that carries this text.
+        /// </summary>
+        public static void Press(Form f, string button)
         {
-            string s = c is Label ? c.Text : "";
-            foreach (Control child in c.Controls)
-                s += TextOf(child);
-            return s;
+            foreach (Control c in f.Controls)
+                if (c is Button && c.Text.Replace("&", "") == button)
+                {
+                    ((Button)c).PerformClick();
+                    return;
+                }
+            throw new InvalidOperationException("no button " + button);
         }
+
+        [DllImport("libc")] static extern int dup(int fd);
+        [DllImport("libc")] static extern int dup2(int fd, int fd2);
+        [DllImport("libc")] static extern int close(int fd);
 
         /// <summary>
-        /// Centre of a control, in the coordinates of the panel that holds it.
+        /// What the phone (the coredll stand-in) and the programs it starts write to stderr while
+        /// action runs and for settle ms after.
         /// </summary>
-        public static Point Centre(ThrottleControls.Controls.TLControl c)
+        public static string PhoneLog(Action action, int settle)
         {
-            return new Point(c.X + c.Width / 2, c.Y + c.Height / 2);
-        }
-
-        public static Point Plus(Point p, ThrottleControls.Controls.TLControl container)
-        {
-            return new Point(p.X + container.X, p.Y + container.Y);
+            string file = Path.GetTempFileName();
+            int saved = dup(2);
+            using (FileStream fs = new FileStream(file, FileMode.Create))
+                dup2((int)fs.SafeFileHandle.DangerousGetHandle(), 2);
+            try
+            {
+                action();
+                Thread.Sleep(settle);
+            }
+            finally
+            {
+                dup2(saved, 2);
+                close(saved);
+            }
+            string log = File.ReadAllText(file);
+            File.Delete(file);
+            return log;
         }
     }
 }

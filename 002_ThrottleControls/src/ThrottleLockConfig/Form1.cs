@@ -8,6 +8,7 @@ using System.Xml;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using ThrottleConfig;
 
 namespace ThrottleLockConfig
 {
@@ -204,89 +205,6 @@ namespace ThrottleLockConfig
         private void LockMode_SelectedIndexChanged(object sender, EventArgs e)
         {
             Config.SetValue("LockMode", LockMode.SelectedIndex.ToString());
-        }
-
-        /// <summary>
-        /// Settings held in memory as name/value pairs. SetValue only changes memory; nothing
-        /// reaches config.xml until Save rewrites the whole file.
-        /// </summary>
-        class Config
-        {
-            private static Dictionary<string, string> values;
-
-            /// <summary>
-            /// Runs once on first use. A missing or unreadable config.xml, or a param without a
-            /// name or value attribute, throws here. A repeated name keeps the last value.
-            /// </summary>
-            static Config()
-            {
-                values = new Dictionary<string,string>();
-                XmlDocument xconfig = new XmlDocument();
-                xconfig.XmlResolver = null;
-                xconfig.Load(GetPath()+"config.xml");
-                XmlNode item;
-                foreach (XmlNode item_loopVariable in xconfig.GetElementsByTagName("param"))
-                {
-                    item = item_loopVariable;
-                    values[item.Attributes["name"].InnerText] = item.Attributes["value"].InnerText;
-                }
-                xconfig = new XmlDocument();
-            }
-
-            /// <summary>
-            /// Rebuilds the file from the dictionary alone, so any other content of config.xml is
-            /// not kept.
-            /// </summary>
-            public static void Save()
-            {
-                XmlDocument xconfig = new XmlDocument();
-                XmlNode root = xconfig.CreateElement("root");
-                xconfig.AppendChild(root);
-
-                XmlNode param;
-                XmlAttribute attr; 
-                foreach (string s in values.Keys)
-                {
-                    param = xconfig.CreateElement("param");
-                    
-                    attr = xconfig.CreateAttribute("name");
-                    attr.Value = s;
-                    param.Attributes.Append(attr);
-                    
-                    attr = xconfig.CreateAttribute("value");
-                    attr.Value = values[s];
-                    param.Attributes.Append(attr);
-
-                    root.AppendChild(param);
-                }
-
-                xconfig.Save(GetPath() + "config.xml");
-            }
-
-            public static string GetValue(string key, string defvalue) 
-            {
-                if (values.ContainsKey(key))
-                {
-                    return values[key];
-                }
-                else
-                {
-                    return defvalue;
-                }
-            }
-
-            public static void SetValue(string key, string value)
-            {
-                values[key] = value;
-            }
-
-            /// <summary>
-            /// CodeBase is a URI string; Path.GetDirectoryName is applied to it unchanged, and a
-            /// backslash is appended so file names can be added directly.
-            /// </summary>
-            public static string GetPath() {
-                return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\";
-            }
         }
         #endregion
     }

@@ -4,8 +4,9 @@ using System.Reflection;
 using System.IO;
 using System.Windows.Forms;
 using System.Threading;
-using Microsoft.AGL.Common;
+using ThrottleConfig;
 using MyConfig = ThrottleConfig.Config;
+using pAPIs = ThrottleLockConfig.Form1;
 using System.Xml;
 using System.Net;
 
@@ -681,7 +682,7 @@ namespace ThrottleLockConfig
 
         private void linfo_Click(object sender, EventArgs e)
         {
-            String dir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            String dir = System.IO.Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             System.Diagnostics.Process.Start(dir + "\\ThsDownload.exe", "");
         }
 
