@@ -39,6 +39,19 @@ namespace ThrottleLock.Tests
         }
 
         /// <summary>
+        /// Lets the form's timers run for ms.
+        /// </summary>
+        public static void Pump(int ms)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>
         /// Centre of target, in the coordinates of the parent of root (for a dialog's MainPanel:
         /// the dialog's), or null when target is not inside root.
         /// </summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using ThrottleLock.Layers.movements;
+using ThrottleConfig;
 
 namespace ThrottleLock.Layers {
     class InfoLayer : AbsLayer {

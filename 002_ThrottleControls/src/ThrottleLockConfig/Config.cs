@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Xml;
@@ -78,6 +79,33 @@ namespace ThrottleConfig
         public static void SetValue(string key, string value)
         {
             values[key] = value;
+        }
+
+        public static int GetInt(string key, int defvalue)
+        {
+            return int.Parse(GetValue(key, defvalue.ToString()));
+        }
+
+        /// <summary>
+        /// A font stored as "size,bold", such as "13,false".
+        /// </summary>
+        public static Font GetFont(string key, string defvalue)
+        {
+            string[] font = GetValue(key, defvalue).Split(',');
+            return new Font(FontFamily.GenericSansSerif, float.Parse(font[0], System.Globalization.CultureInfo.InvariantCulture),
+                bool.Parse(font[1]) ? FontStyle.Bold : FontStyle.Regular);
+        }
+
+        /// <summary>
+        /// A colour stored as "red,green,blue".
+        /// </summary>
+        public static Brush GetBrush(string key, Color defvalue)
+        {
+            string value = GetValue(key, null);
+            if (value == null)
+                return new SolidBrush(defvalue);
+            string[] rgb = value.Split(',');
+            return new SolidBrush(Color.FromArgb(int.Parse(rgb[0]), int.Parse(rgb[1]), int.Parse(rgb[2])));
         }
 
         /// <summary>
