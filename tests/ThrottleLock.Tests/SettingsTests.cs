@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -290,6 +291,34 @@ namespace ThrottleLock.Tests
             Assert.Matches("^[0-9A-F]{40}$", license.OfType<TLTextBox>().Single().Value);
             string phone = UI.PhoneLog(() => Tap(license.OfType<TLAdvancedInput>().Single()), 3000);
             Assert.Contains("ThsDownload: no licence can be had", phone);
+        }
+
+        [Fact]
+        public void CheckForUpdates_AsksTheUpdateServer()
+        {
+            string data = Path.GetTempFileName();
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(SettingsScreen.Dir, "UpdateServer.exe") + "\" 0 \"" + data + "\"");
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            Process server = Process.Start(start);
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.StandardOutput.ReadLine().Split(':').Last());
+            TLAdvancedInput check = Open("About ThrottleLock").OfType<TLAdvancedInput>().Single();
+            try
+            {
+                foreach (string[] c in new[] { new[] { "0 9 2", "Your version is outdated." }, new[] { "0 9 1", "Your version is up to date." },
+                    new[] { "0 9 0", "Your version is greatter" }, new[] { "0 9 1 rc2", "Your version is greatter" } })
+                {
+                    File.WriteAllText(data, "ThrottleLock " + c[0] + "\n");
+                    Assert.StartsWith(c[1], UI.Answer(() => Tap(check), f => UI.Press(f, "OK")));
+                }
+            }
+            finally
+            {
+                server.Kill();
+                server.WaitForExit();
+                File.Delete(data);
+            }
+            Assert.Equal("Network not available\n", UI.Answer(() => Tap(check), f => UI.Press(f, "OK")));
         }
     }
 }
