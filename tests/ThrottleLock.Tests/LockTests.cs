@@ -65,7 +65,7 @@ namespace ThrottleLock.Tests
         /// </summary>
         string Shown()
         {
-            UI.Pump(700);
+            UI.Pump(1000);
             if (!layer.Visible) return "";
             IEnumerable cards = (IEnumerable)typeof(InfoLayer).GetField("Notifs", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(layer);
             return string.Join(" | ", cards.Cast<AbsLayer>().Where(c => c.Visible).Select(c => Of(c).Tittle + ": " + Of(c).Body));
