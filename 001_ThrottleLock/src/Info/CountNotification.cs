@@ -29,6 +29,13 @@ namespace ThrottleLock.Info
 
         public override bool Visible { get { return Count > 0; } }
         public override string Tittle { get { return tittle; } }
-        public override string Body { get { return Count + " " + (Count == 1 ? one : many); } }
+        public override string Body
+        {
+            get
+            {
+                int count = Count;
+                return count + " " + (count == 1 ? one : many);
+            }
+        }
     }
 }
