@@ -57,10 +57,10 @@ namespace ThrottleLock.Tests
             Point p = UI.At(box, image).Value;
             Bitmap off = RS.CheckBox_Off;
 
-            box.MouseDown(p); box.Click(p); box.MouseUp(p);
+            Tap(box, p);
             Assert.Equal("True", box.Value);
             Assert.Same(RS.CheckBox_On, image.Picture);
-            box.MouseDown(p); box.Click(p); box.MouseUp(p);
+            Tap(box, p);
             Assert.Equal("False", box.Value);
             Assert.Same(off, image.Picture);
         }
