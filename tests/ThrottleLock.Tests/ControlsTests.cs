@@ -130,6 +130,15 @@ namespace ThrottleLock.Tests
             Tap(panel, new Point(10, 2));
             Assert.False(first.Visible || second.Visible);
             Assert.True(panel.Height <= header);
+
+            // The toggle button alone, where the label does not cover it, toggles once too.
+            TLControl button = panel.Controls[0];
+            Point edge = new Point(button.X + 1, button.Y);
+            Assert.False(panel.Controls[1].Contains(edge));
+            Tap(panel, edge);
+            Assert.True(first.Visible);
+            Tap(panel, edge);
+            Assert.False(first.Visible);
         }
 
         [Fact]

@@ -216,7 +216,7 @@ namespace ThrottleControls
                 {
                     Graphics g2 = Graphics.FromImage(this.backbuffer);
                     Rectangle r = this.ClientRectangle;
-                    g2.Clip = new Region(r);
+                    g2.SetClip(r);
                     g2.Clear(Color.FromArgb(56, 55, 60));
                     // While the content is taller than the window, the panel is narrowed by the
                     // bar width so the bar does not cover it.
@@ -232,13 +232,13 @@ namespace ThrottleControls
                         scroll.X = ClientSize.Width - scroll.Width;
                         scroll.Height = ClientSize.Height;
                         scroll.Y = 0;
-                        g2.FillRectangle(new SolidBrush(Color.DarkGray), scroll);
+                        g2.FillRectangle(Brushes.DarkGray, scroll);
                         // The thumb is sized and placed in proportion. With a 268-pixel client and
                         // a 536-pixel panel the thumb is 134 high, and at panel Y -268 it starts
                         // at 134.
                         scroll.Height = scroll.Height * ClientSize.Height / MainPanel.Height;
                         scroll.Y = -MainPanel.Y * ClientSize.Height / MainPanel.Height;
-                        g2.FillRectangle(new SolidBrush(Color.LightGray), scroll);
+                        g2.FillRectangle(Brushes.LightGray, scroll);
                     }
                     g2.Dispose();
 

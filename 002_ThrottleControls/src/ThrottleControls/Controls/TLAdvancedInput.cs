@@ -38,10 +38,13 @@ namespace ThrottleControls.Controls
             sf.LineAlignment = StringAlignment.Center;
            
             // Text is centred in the full control bounds, shifted by the parent offset.
+            SolidBrush brush = new SolidBrush(ForeColor);
             g.DrawString(
                 Value, Font,
-                new SolidBrush(ForeColor),
+                brush,
                 new RectangleF(X + (float)offset.X, (float)Y+(float)offset.Y, (float)Width, (float)Height), sf);
+            brush.Dispose();
+            sf.Dispose();
         }
     }
 }

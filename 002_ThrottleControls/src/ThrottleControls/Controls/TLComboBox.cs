@@ -88,9 +88,12 @@ namespace ThrottleControls.Controls
             StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
+            SolidBrush brush = new SolidBrush(ForeColor);
             g.DrawString(getTextForValue(Value), Font, 
-                new SolidBrush(ForeColor),
+                brush,
                 new RectangleF(X + (float)offset.X, (float)Y + (float)offset.Y, (float)Width, (float)RS.EmptyButton.Height),sf);
+            brush.Dispose();
+            sf.Dispose();
 
             if (ShowChild)
             {
@@ -106,7 +109,7 @@ namespace ThrottleControls.Controls
                         new Rectangle(0, RS.TextBox.Height / 2, RS.TextBox.Width / 2, 3),
                         GraphicsUnit.Pixel);
                     g.DrawImage(image,
-                        new Rectangle(offset.X + Right - RS.TextBox.Width / 2, offset.Y + Y + RS.TextBox.Height + y, RS.TextBox.Width / 2 + 1, 3),
+                        new Rectangle(offset.X + Right - RS.TextBox.Width / 2, offset.Y + Y + RS.EmptyButton.Height + y, RS.TextBox.Width / 2 + 1, 3),
                         new Rectangle(RS.TextBox.Width / 2, RS.TextBox.Height / 2, RS.TextBox.Width / 2, 3),
                         GraphicsUnit.Pixel);
                 }

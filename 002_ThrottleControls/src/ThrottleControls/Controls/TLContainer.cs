@@ -97,6 +97,7 @@ namespace ThrottleControls.Controls
         public override void MouseUp(Point p)
         {
             base.MouseUp(p);
+            p.Offset(-X, -Y);
             TLControl c = null;
             foreach (TLControl v in this.Controls)
                 if (v.MouseIsDown)

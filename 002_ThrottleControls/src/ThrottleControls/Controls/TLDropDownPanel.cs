@@ -47,11 +47,11 @@ namespace ThrottleControls.Controls
 
         /// <summary>
         /// Clicks on the panel toggle it only inside the header strip, which is as tall as the
-        /// drop-down image.
+        /// drop-down image. A click that the button holds is left to the button, which toggles it.
         /// </summary>
         void TLDropDownPanel_Clicked(object sender, MouseEventArgs e)
         {
-            if(e.Y<Y+RS.DropDown.Height)
+            if(e.Y<Y+RS.DropDown.Height && !button.MouseIsDown)
                 button_Clicked(sender, e);
         }
 

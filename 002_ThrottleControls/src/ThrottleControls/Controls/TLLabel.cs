@@ -40,8 +40,10 @@ namespace ThrottleControls.Controls
 
         public override void Paint(Graphics g, Point offset)
         {
-            g.DrawString(text, Font, new SolidBrush(MouseIsDown ? ForeSelectedColor : ForeColor),
+            SolidBrush brush = new SolidBrush(MouseIsDown ? ForeSelectedColor : ForeColor);
+            g.DrawString(text, Font, brush,
                 new RectangleF(offset.X + X + PaddingX, offset.Y + Y + PaddingY, Width - 2 * PaddingX, Height - 2 * PaddingY));
+            brush.Dispose();
         }
     }
 }

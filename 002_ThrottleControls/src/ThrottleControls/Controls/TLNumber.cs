@@ -57,13 +57,18 @@ namespace ThrottleControls.Controls
             float pos = Max > Min ? Math.Max(0, Math.Min(1, (v - Min) / (Max - Min))) : 0;
             int knobX = offset.X + X + (int)(pos * (Width - RS.Slider.Width));
             int middle = offset.Y + Y + Height / 2;
-            g.DrawLine(new Pen(ForeColor), offset.X + X + RS.Slider.Width / 2, middle, offset.X + Right - RS.Slider.Width / 2, middle);
+            Pen pen = new Pen(ForeColor);
+            g.DrawLine(pen, offset.X + X + RS.Slider.Width / 2, middle, offset.X + Right - RS.Slider.Width / 2, middle);
+            pen.Dispose();
             g.DrawImage(RS.Slider, knobX, offset.Y + Y, RS.Slider.Width, RS.Slider.Height);
             StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
-            g.DrawString(Value, Font, new SolidBrush(MouseIsDown ? ForeSelectedColor : ForeColor),
+            SolidBrush brush = new SolidBrush(MouseIsDown ? ForeSelectedColor : ForeColor);
+            g.DrawString(Value, Font, brush,
                 new RectangleF(knobX, offset.Y + Y, RS.Slider.Width, RS.Slider.Height), sf);
+            brush.Dispose();
+            sf.Dispose();
         }
     }
 }

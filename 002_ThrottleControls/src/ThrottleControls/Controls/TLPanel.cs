@@ -64,7 +64,7 @@ namespace ThrottleControls.Controls
                         GraphicsUnit.Pixel);
                     // White fill behind the child covers any separator overlap inside its own
                     // bounds.
-                    g.FillRectangle(new SolidBrush(Color.White),new Rectangle (abs.X,abs.Y+t.Top,Width,t.Height));
+                    g.FillRectangle(Brushes.White,new Rectangle (abs.X,abs.Y+t.Top,Width,t.Height));
                 }
             }
             base.Paint(g, offset);

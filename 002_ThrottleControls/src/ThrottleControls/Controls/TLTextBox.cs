@@ -41,7 +41,10 @@ namespace ThrottleControls.Controls
             f.LineAlignment = StringAlignment.Center;
             // The text is inset by half the image width on each side so it stays inside the drawn
             // end caps.
-            g.DrawString(Value, Font, new SolidBrush(ForeColor), new RectangleF(X + offset.X + RS.TextBox.Width / 2, Y + offset.Y, Width - RS.TextBox.Width, Height), f);
+            SolidBrush brush = new SolidBrush(ForeColor);
+            g.DrawString(Value, Font, brush, new RectangleF(X + offset.X + RS.TextBox.Width / 2, Y + offset.Y, Width - RS.TextBox.Width, Height), f);
+            brush.Dispose();
+            f.Dispose();
         }
     }
 }
