@@ -155,6 +155,7 @@ int SendMessage(void *hWnd, uint32_t msg, int64_t wParam, int64_t lParam)
 
 typedef struct Event {
     struct Event *next;
+    int handles;
     int manualReset;
     int signalled;
     char name[];
@@ -162,7 +163,7 @@ typedef struct Event {
 
 static Event *events;
 
-/* An event of the same name is the same event. */
+/* An event of the same name is the same event; it lasts until its last handle is closed. */
 void *CreateEvent(void *attributes, int manualReset, int initialState, const char *name)
 {
     Event *e;
@@ -179,8 +180,26 @@ void *CreateEvent(void *attributes, int manualReset, int initialState, const cha
         e->next = events;
         events = e;
     }
+    e->handles++;
     fprintf(stderr, "coredll: CreateEvent(%s)\n", e->name);
     return e;
+}
+
+/* Only events are closed here. */
+int CloseHandle(void *h)
+{
+    Event **p;
+    for (p = &events; *p && *p != h; p = &(*p)->next)
+        ;
+    if (!*p)
+        return 0;
+    fprintf(stderr, "coredll: CloseHandle(%s)\n", (*p)->name);
+    if (--(*p)->handles == 0) {
+        Event *e = *p;
+        *p = e->next;
+        free(e);
+    }
+    return 1;
 }
 
 #define EVENT_PULSE 1

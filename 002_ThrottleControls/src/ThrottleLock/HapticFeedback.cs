@@ -84,11 +84,10 @@ namespace ThrottleLock {
             
             for(uint i = 0; i < icount; i++) {
                 ledinfo.LedNum = i;
-                NLedGetDeviceInfo(NLED_SUPPORTS_INFO_ID, ref ledinfo);
-
-                // The result ends as the last LED index checked, so with 3 LEDs it is 2; if no LED
-                // is reported it stays -1.
-                result = (int)i;
+                // The vibrator is the LED that reports a cycle adjust of -1; the last one found is
+                // taken, and if none reports it the result stays -1.
+                if (NLedGetDeviceInfo(NLED_SUPPORTS_INFO_ID, ref ledinfo) && ledinfo.lCycleAdjust == -1)
+                    result = (int)i;
             }
             Debug.WriteLine("Vibrate LED:" + result);
 

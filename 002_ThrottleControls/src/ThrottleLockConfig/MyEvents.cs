@@ -16,6 +16,8 @@ namespace ThrottleLockConfig
         public static extern IntPtr CreateEvent(IntPtr lpEventAttributes, bool bManualReset, bool bInitialState, string lpName);
         [DllImport("coredll.dll", SetLastError = true)]
         private static extern bool EventModify(IntPtr hEvent, uint function);
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool CloseHandle(IntPtr hObject);
 
         public static bool SetEvent(IntPtr hEvent)
         {

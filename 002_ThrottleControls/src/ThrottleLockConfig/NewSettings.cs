@@ -348,6 +348,7 @@ namespace ThrottleLockConfig
 
             MyEvents.SetEvent(e);
             MyEvents.ResetEvent(e);
+            MyEvents.CloseHandle(e);
 
             if (bool.Parse(AutoLock.Value))
             {
@@ -697,12 +698,13 @@ namespace ThrottleLockConfig
             {
                 String url = "http://www.lockapp.example/custom/version/last.php?product=" + product;
                 WebRequest wR = WebRequest.Create(url);
-                WebResponse resp = wR.GetResponse();
-                Stream dataStream = resp.GetResponseStream();
-                StreamReader reader = new StreamReader(dataStream);
-                xmlVersion = reader.ReadToEnd();
-                reader.Close();
-                resp.Close();
+                using (WebResponse resp = wR.GetResponse())
+                {
+                    Stream dataStream = resp.GetResponseStream();
+                    StreamReader reader = new StreamReader(dataStream);
+                    xmlVersion = reader.ReadToEnd();
+                    reader.Close();
+                }
 
                 xd.LoadXml(xmlVersion);
                 XmlNodeList nlMayor = xd.DocumentElement.GetElementsByTagName("mayor");
@@ -718,13 +720,13 @@ namespace ThrottleLockConfig
 
                 int res = 0;
 
-                res = version_mayor.CompareTo(version_mayor_n);
+                res = int.Parse(version_mayor).CompareTo(int.Parse(version_mayor_n));
                 if (res == 0)
                 {
-                    res = version_minor.CompareTo(version_minor_n);
+                    res = int.Parse(version_minor).CompareTo(int.Parse(version_minor_n));
                     if (res == 0)
                     {
-                        res = version_maintenance.CompareTo(version_maintenance_n);
+                        res = int.Parse(version_maintenance).CompareTo(int.Parse(version_maintenance_n));
                         if (res == 0)
                         {
                             if (version_rc == "")
