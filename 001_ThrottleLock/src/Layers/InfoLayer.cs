@@ -260,7 +260,7 @@ namespace ThrottleLock.Layers {
                 // If the selected card's notification has become hidden, selection moves on to the
                 // next visible card.
                 if (SelectedNotification != null && SelectedNotification.notification.Visible) return SelectedNotification;
-                if (SelectedNotification != null) return iSelectNext();
+                if (SelectedNotification != null) return SelectedNotification = iSelectNext();
                 // No selection yet: the first visible card in list order is taken. The result is
                 // null when no card is visible.
                 foreach (NotificationLayer notification in this) {
