@@ -55,7 +55,7 @@ namespace ThrottleControls
         /// </summary>
         private static Bitmap ScaleImage(Bitmap bm, float scale)
         {
-            Bitmap nbm = new Bitmap((int)((float)bm.Width / scale), (int)((float)bm.Height / scale));
+            Bitmap nbm = new Bitmap((int)(bm.Width / scale), (int)(bm.Height / scale));
             Graphics g = Graphics.FromImage(nbm);
             g.DrawImage(bm, new Rectangle(0, 0, nbm.Width, nbm.Height), new Rectangle(0, 0, bm.Width, bm.Height), GraphicsUnit.Pixel);
             g.Dispose();

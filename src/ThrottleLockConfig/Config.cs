@@ -25,13 +25,10 @@ namespace ThrottleConfig
             XmlDocument xconfig = new XmlDocument();
             xconfig.XmlResolver = null;
             xconfig.Load(GetPath()+"config.xml");
-            XmlNode item;
-            foreach (XmlNode item_loopVariable in xconfig.GetElementsByTagName("param"))
+            foreach (XmlNode item in xconfig.GetElementsByTagName("param"))
             {
-                item = item_loopVariable;
                 values[item.Attributes["name"].InnerText] = item.Attributes["value"].InnerText;
             }
-            xconfig = new XmlDocument();
         }
 
         /// <summary>

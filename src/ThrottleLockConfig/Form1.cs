@@ -173,7 +173,7 @@ namespace ThrottleLockConfig
         private void menuItem2_Click(object sender, EventArgs e)
         {
             new Thread(new ThreadStart(delegate() {
-                SendMessage(WaitValidLockWindow(), Form1.WM_CHANGECODE, 0x0, 0x0); ;
+                SendMessage(WaitValidLockWindow(), Form1.WM_CHANGECODE, 0x0, 0x0);
             })).Start();
         }
 

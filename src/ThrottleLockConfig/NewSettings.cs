@@ -374,7 +374,7 @@ namespace ThrottleLockConfig
             /***********************************************/
             /* SEND YOU RELOAD SETTINGS                                        */
             /*********** ***********************************/
-            pAPIs.SendMessage(pAPIs.FindWindow("#NETCF_AGL_MSG_", "ThrottleLockMessageListener"), 1025, 0, 0);
+            pAPIs.SendMessage(pAPIs.FindWindow("#NETCF_AGL_MSG_", "ThrottleLockMessageListener"), pAPIs.WM_RESTART, 0, 0);
             if (initgridsize != Config.GetValue("GridSize", "3,3"))
             {
                 initgridsize = Config.GetValue("GridSize", "3,3");
@@ -565,7 +565,7 @@ namespace ThrottleLockConfig
             {
                 if (TLC.Tag != null)
                 {
-                    Config.SetValue((string)((TC.TLControl)sender).Tag, ((TC.TLControl)sender).Value);
+                    Config.SetValue((string)TLC.Tag, TLC.Value);
                 }
 
             }
@@ -580,7 +580,7 @@ namespace ThrottleLockConfig
         private void ChangePattern_Clicked(object sender, MouseEventArgs e)
         {
 
-            pAPIs.SendMessage(WaitValidLockWindow(), 1026, 0, 0);
+            pAPIs.SendMessage(WaitValidLockWindow(), pAPIs.WM_CHANGECODE, 0, 0);
         }
 
         public void CreateAboutConfig()
@@ -718,9 +718,7 @@ namespace ThrottleLockConfig
                 String version_rc_n = null != nlrc && nlrc.Count > 0 ? nlrc[0].InnerText : "";
 
 
-                int res = 0;
-
-                res = int.Parse(version_mayor).CompareTo(int.Parse(version_mayor_n));
+                int res = int.Parse(version_mayor).CompareTo(int.Parse(version_mayor_n));
                 if (res == 0)
                 {
                     res = int.Parse(version_minor).CompareTo(int.Parse(version_minor_n));

@@ -42,7 +42,7 @@ namespace ThrottleControls.Controls
             g.DrawString(
                 Value, Font,
                 brush,
-                new RectangleF(X + (float)offset.X, (float)Y+(float)offset.Y, (float)Width, (float)Height), sf);
+                new RectangleF(X + offset.X, Y + offset.Y, Width, Height), sf);
             brush.Dispose();
             sf.Dispose();
         }

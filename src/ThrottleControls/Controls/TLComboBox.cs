@@ -91,7 +91,7 @@ namespace ThrottleControls.Controls
             SolidBrush brush = new SolidBrush(ForeColor);
             g.DrawString(getTextForValue(Value), Font, 
                 brush,
-                new RectangleF(X + (float)offset.X, (float)Y + (float)offset.Y, (float)Width, (float)RS.EmptyButton.Height),sf);
+                new RectangleF(X + offset.X, Y + offset.Y, Width, RS.EmptyButton.Height),sf);
             brush.Dispose();
             sf.Dispose();
 

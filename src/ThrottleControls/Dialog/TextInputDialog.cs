@@ -1,10 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Net.Sockets;
 using ThrottleControls;
 using Microsoft.WindowsCE.Forms;
-using System.Xml.Serialization;
 
 namespace ThrottleControls.Dialog
 {

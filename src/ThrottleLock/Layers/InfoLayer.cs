@@ -176,8 +176,8 @@ namespace ThrottleLock.Layers {
                 this.notification = notification;
                 Png backgroud = Parent.loadImage("InfoLayerBack.png",true);
                 if (backgroud != null) {
-                    Width = (int)((float)backgroud.Width * Form1.VGAMulti);
-                    Height = (int)((float)backgroud.Height * Form1.VGAMulti);
+                    Width = (int)(backgroud.Width * Form1.VGAMulti);
+                    Height = (int)(backgroud.Height * Form1.VGAMulti);
                 }
             }
 
@@ -195,7 +195,6 @@ namespace ThrottleLock.Layers {
 
                 Png back = Parent.loadImage("InfoLayerBack.png",true);
 
-                Info.Notification notification = this.notification;
                 if (back != null && notification != null && notification.Visible) {
                     Parent.drawImage(back, X, Y, g);
 
