@@ -122,8 +122,8 @@ namespace ThrottleLockConfig
             MainPanel.Add(TLDPanel);
 
 
-            ThrottleControls.Controls.TLComboBox comboSkin = new ThrottleControls.Controls.TLComboBox();
-            comboSkin.PaddingX = (int)(10f / Scale);
+            ThrottleControls.Controls.TLComboBox combo = new ThrottleControls.Controls.TLComboBox();
+            combo.PaddingX = (int)(10f / Scale);
 
 
             DirectoryInfo[] skindirs = new DirectoryInfo(MyConfig.GetPath() + "Skins").GetDirectories();
@@ -136,25 +136,25 @@ namespace ThrottleLockConfig
                 tll.Text = skindir.Name;
                 tll.PaddingX = (int)(10f / Scale);
                 tll.PaddingY = (int)(10f / Scale);
-                comboSkin.Add(tll);
+                combo.Add(tll);
             }
 
-            comboSkin.Value = MyConfig.GetValue("Skin", "Default");
-            comboSkin.Tag = "Skin";
-            comboSkin.Changed += new EventHandler(tlcb_Changed);
+            combo.Value = MyConfig.GetValue("Skin", "Default");
+            combo.Tag = "Skin";
+            combo.Changed += new EventHandler(tlcb_Changed);
             
 
             tll = new ThrottleControls.Controls.TLLabel();
             tll.Text = "Theme";
             TLDPanel.Add(tll);
-            TLDPanel.Add(comboSkin);
+            TLDPanel.Add(combo);
 
             /***********************************************/
             /* CLOCK FORMAT                                       */
             /*********** ***********************************/
 
-            comboSkin = new ThrottleControls.Controls.TLComboBox();
-            comboSkin.PaddingX = (int)(10f / Scale);
+            combo = new ThrottleControls.Controls.TLComboBox();
+            combo.PaddingX = (int)(10f / Scale);
 
             string[][] clocks = new string[][] {
                 new string[] {"hh:mm tt","12 hours with am/pm"},
@@ -169,18 +169,18 @@ namespace ThrottleLockConfig
                 tll.Value = clock[0];
                 tll.PaddingX = (int)(10f / Scale);
                 tll.PaddingY = (int)(10f / Scale);
-                comboSkin.Add(tll);
+                combo.Add(tll);
             }
 
             tll = new ThrottleControls.Controls.TLLabel();
             tll.Text = "Clock format";
 
-            comboSkin.Tag = "ClockFormat";
-            comboSkin.Value = MyConfig.GetValue("ClockFormat", "Default");
-            comboSkin.Changed += new EventHandler(tlcb_Changed);
+            combo.Tag = "ClockFormat";
+            combo.Value = MyConfig.GetValue("ClockFormat", "Default");
+            combo.Changed += new EventHandler(tlcb_Changed);
 
             TLDPanel.Add(tll);
-            TLDPanel.Add(comboSkin);
+            TLDPanel.Add(combo);
 
 
 
@@ -291,30 +291,30 @@ namespace ThrottleLockConfig
             
             TLDPanel.Add(new TC.TLSeparator());
 
-            ThrottleControls.Controls.TLCheckBox checkdemon = new ThrottleControls.Controls.TLCheckBox();
-            TLDPanel.Add(checkdemon);
-            checkdemon.Value = ExistsLockStartupPath().ToString();
-            checkdemon.Text = "Lock on startup";
-            checkdemon.Changed += new EventHandler(tlcb_Changed);
-            LockOnStartup = checkdemon;
+            ThrottleControls.Controls.TLCheckBox checkBox = new ThrottleControls.Controls.TLCheckBox();
+            TLDPanel.Add(checkBox);
+            checkBox.Value = ExistsLockStartupPath().ToString();
+            checkBox.Text = "Lock on startup";
+            checkBox.Changed += new EventHandler(tlcb_Changed);
+            LockOnStartup = checkBox;
 
-            checkdemon = new ThrottleControls.Controls.TLCheckBox();
-            TLDPanel.Add(checkdemon);
-            checkdemon.Value = ExistsDemondStartupPath().ToString();
-            checkdemon.Text = "Lock automatically";
-            checkdemon.Changed += new EventHandler(tlcb_Changed);
-            AutoLock = checkdemon;
+            checkBox = new ThrottleControls.Controls.TLCheckBox();
+            TLDPanel.Add(checkBox);
+            checkBox.Value = ExistsDemondStartupPath().ToString();
+            checkBox.Text = "Lock automatically";
+            checkBox.Changed += new EventHandler(tlcb_Changed);
+            AutoLock = checkBox;
 
-            TC.TLNumber combotime = new TC.TLNumber();
+            TC.TLNumber slider = new TC.TLNumber();
 
-            combotime.Min = 0;
-            combotime.Max = 30;
-            combotime.Value = Config.GetValue("MinTimeBetweenLocks", "0");
-            combotime.Tag = "MinTimeBetweenLocks";
-            combotime.Changed += new EventHandler(tlcb_Changed);
+            slider.Min = 0;
+            slider.Max = 30;
+            slider.Value = Config.GetValue("MinTimeBetweenLocks", "0");
+            slider.Tag = "MinTimeBetweenLocks";
+            slider.Changed += new EventHandler(tlcb_Changed);
 
             TLDPanel.Add(lbl("Minutes to wait before lock"));
-            TLDPanel.Add(combotime);
+            TLDPanel.Add(slider);
 
             TC.TLLabel lbl2 = new TC.TLLabel();
             lbl2.Text = "This is the time in minutes TLLock will wait before locking your device starting from when you setted it to sleep mode.";
@@ -411,101 +411,101 @@ namespace ThrottleLockConfig
             MainPanel.Add(TLDPanel);
 
 
-            TC.TLCheckBox checkdemon = new TC.TLCheckBox();
-            TLDPanel.Add(checkdemon);
-            checkdemon.Value = Config.GetValue("HideNotifications", "True");
-            checkdemon.Tag = "HideNotifications";
-            checkdemon.Text = "Override notifications";
-            checkdemon.Changed += new EventHandler(tlcb_Changed);
+            TC.TLCheckBox checkBox = new TC.TLCheckBox();
+            TLDPanel.Add(checkBox);
+            checkBox.Value = Config.GetValue("HideNotifications", "True");
+            checkBox.Tag = "HideNotifications";
+            checkBox.Text = "Override notifications";
+            checkBox.Changed += new EventHandler(tlcb_Changed);
 
-            checkdemon = new TC.TLCheckBox();
-            TLDPanel.Add(checkdemon);
-            checkdemon.Value = Config.GetValue("DisplayInfoLayer", "True");
-            checkdemon.Tag = "DisplayInfoLayer";
-            checkdemon.Text = "Use info layer";
-            checkdemon.Changed += new EventHandler(tlcb_Changed);
+            checkBox = new TC.TLCheckBox();
+            TLDPanel.Add(checkBox);
+            checkBox.Value = Config.GetValue("DisplayInfoLayer", "True");
+            checkBox.Tag = "DisplayInfoLayer";
+            checkBox.Text = "Use info layer";
+            checkBox.Changed += new EventHandler(tlcb_Changed);
 
             TLDPanel.Add(new TC.TLSeparator());
 
-            checkdemon = new TC.TLCheckBox();
-            TLDPanel.Add(checkdemon);
-            checkdemon.Value = Config.GetValue("ShowDesktopWhileLocked", "True");
-            checkdemon.Tag = "ShowDesktopWhileLocked";
-            checkdemon.Text = "Show desktop while locked";
-            checkdemon.Changed += new EventHandler(tlcb_Changed);
+            checkBox = new TC.TLCheckBox();
+            TLDPanel.Add(checkBox);
+            checkBox.Value = Config.GetValue("ShowDesktopWhileLocked", "True");
+            checkBox.Tag = "ShowDesktopWhileLocked";
+            checkBox.Text = "Show desktop while locked";
+            checkBox.Changed += new EventHandler(tlcb_Changed);
 
-            checkdemon = new TC.TLCheckBox();
-            TLDPanel.Add(checkdemon);
-            checkdemon.Value = Config.GetValue("DirectlyLockToDesktop", "True");
-            checkdemon.Tag = "DirectlyLockToDesktop";
-            checkdemon.Text = "Start showing desktop";
-            checkdemon.Changed += new EventHandler(tlcb_Changed);
+            checkBox = new TC.TLCheckBox();
+            TLDPanel.Add(checkBox);
+            checkBox.Value = Config.GetValue("DirectlyLockToDesktop", "True");
+            checkBox.Tag = "DirectlyLockToDesktop";
+            checkBox.Text = "Start showing desktop";
+            checkBox.Changed += new EventHandler(tlcb_Changed);
 
-            TC.TLNumber ComboTimeOut = new TC.TLNumber();
-            ComboTimeOut.Min = 10;
-            ComboTimeOut.Max = 60;
-            ComboTimeOut.Value = Config.GetValue("ShowDesktopTimeOut", "10");
-            ComboTimeOut.Tag = "ShowDesktopTimeOut";
-            ComboTimeOut.Changed += new EventHandler(tlcb_Changed);
+            TC.TLNumber slider = new TC.TLNumber();
+            slider.Min = 10;
+            slider.Max = 60;
+            slider.Value = Config.GetValue("ShowDesktopTimeOut", "10");
+            slider.Tag = "ShowDesktopTimeOut";
+            slider.Changed += new EventHandler(tlcb_Changed);
             TLDPanel.Add(lbl("Seconds before autoshowing desktop"));
-            TLDPanel.Add(ComboTimeOut);
+            TLDPanel.Add(slider);
 
             TLDPanel.Add(new TC.TLSeparator());
 
-            checkdemon = new TC.TLCheckBox();
-            TLDPanel.Add(checkdemon);
-            checkdemon.Value = Config.GetValue("S2A", "True");
-            checkdemon.Tag = "S2A";
-            checkdemon.Text = "Show slide to answer";
-            checkdemon.Changed += new EventHandler(tlcb_Changed);
+            checkBox = new TC.TLCheckBox();
+            TLDPanel.Add(checkBox);
+            checkBox.Value = Config.GetValue("S2A", "True");
+            checkBox.Tag = "S2A";
+            checkBox.Text = "Show slide to answer";
+            checkBox.Changed += new EventHandler(tlcb_Changed);
 
-            checkdemon = new TC.TLCheckBox();
-            TLDPanel.Add(checkdemon);
-            checkdemon.Value = Config.GetValue("GSensor3DEffect", "False");
-            checkdemon.Tag = "GSensor3DEffect";
-            checkdemon.Text = "3D GSensor based effect";
-            checkdemon.Changed += new EventHandler(tlcb_Changed);
+            checkBox = new TC.TLCheckBox();
+            TLDPanel.Add(checkBox);
+            checkBox.Value = Config.GetValue("GSensor3DEffect", "False");
+            checkBox.Tag = "GSensor3DEffect";
+            checkBox.Text = "3D GSensor based effect";
+            checkBox.Changed += new EventHandler(tlcb_Changed);
 
-            checkdemon = new TC.TLCheckBox();
-            TLDPanel.Add(checkdemon);
-            checkdemon.Value = Config.GetValue("ExitOnHibernate", "True");
-            checkdemon.Tag = "ExitOnHibernate";
-            checkdemon.Text = "Exit on hibernate";
-            checkdemon.Changed += new EventHandler(tlcb_Changed);
+            checkBox = new TC.TLCheckBox();
+            TLDPanel.Add(checkBox);
+            checkBox.Value = Config.GetValue("ExitOnHibernate", "True");
+            checkBox.Tag = "ExitOnHibernate";
+            checkBox.Text = "Exit on hibernate";
+            checkBox.Changed += new EventHandler(tlcb_Changed);
 
             TLDPanel.Add(new TC.TLSeparator());
 
-            checkdemon = new TC.TLCheckBox();
-            TLDPanel.Add(checkdemon);
-            checkdemon.Value = Config.GetValue("Haptics", "True");
-            checkdemon.Tag = "Haptics";
-            checkdemon.Text = "Haptic feedback";
-            checkdemon.Changed += new EventHandler(tlcb_Changed);
+            checkBox = new TC.TLCheckBox();
+            TLDPanel.Add(checkBox);
+            checkBox.Value = Config.GetValue("Haptics", "True");
+            checkBox.Tag = "Haptics";
+            checkBox.Text = "Haptic feedback";
+            checkBox.Changed += new EventHandler(tlcb_Changed);
 
 
             ThrottleControls.Controls.TLLabel lll;
             lll = new ThrottleControls.Controls.TLLabel();
             lll.Text = "Vibration time";
             TLDPanel.Add(lll);
-            ComboTimeOut = new TC.TLNumber();
-            TLDPanel.Add(ComboTimeOut);
-            ComboTimeOut.Min = 10;
-            ComboTimeOut.Max = 50;
-            ComboTimeOut.Value = Config.GetValue("VibrateTime", "20");
-            ComboTimeOut.Tag = "VibrateTime";
-            ComboTimeOut.Changed += new EventHandler(hapticLed_Changed);
+            slider = new TC.TLNumber();
+            TLDPanel.Add(slider);
+            slider.Min = 10;
+            slider.Max = 50;
+            slider.Value = Config.GetValue("VibrateTime", "20");
+            slider.Tag = "VibrateTime";
+            slider.Changed += new EventHandler(hapticLed_Changed);
 
 
             lll = new ThrottleControls.Controls.TLLabel();
             lll.Text = "Vibration LED number";
             TLDPanel.Add(lll);
-            ComboTimeOut = new TC.TLNumber();
-            TLDPanel.Add(ComboTimeOut);
-            ComboTimeOut.Min = 0;
-            ComboTimeOut.Max = 20;
-            ComboTimeOut.Value = Config.GetValue("VibrateLed", ""+ThrottleLock.HapticFeedback.GetVibratorLedNum());
-            ComboTimeOut.Tag = "VibrateLed";
-            ComboTimeOut.Changed += new EventHandler(hapticLed_Changed);
+            slider = new TC.TLNumber();
+            TLDPanel.Add(slider);
+            slider.Min = 0;
+            slider.Max = 20;
+            slider.Value = Config.GetValue("VibrateLed", ""+ThrottleLock.HapticFeedback.GetVibratorLedNum());
+            slider.Tag = "VibrateLed";
+            slider.Changed += new EventHandler(hapticLed_Changed);
 
 
             lll = new ThrottleControls.Controls.TLLabel();
@@ -518,17 +518,17 @@ namespace ThrottleLockConfig
 
         void hapticLed_Changed(object sender, EventArgs e)
         {
-            TC.TLNumber combo = sender as TC.TLNumber;
-            if (combo != null)
+            TC.TLNumber slider = sender as TC.TLNumber;
+            if (slider != null)
             {
 
-                if (combo.Tag == "VibrateLed")
+                if (slider.Tag == "VibrateLed")
                 {
-                    ThrottleLock.HapticFeedback.VLN = int.Parse(combo.Value);
+                    ThrottleLock.HapticFeedback.VLN = int.Parse(slider.Value);
                 }
-                else if (combo.Tag == "VibrateTime")
+                else if (slider.Tag == "VibrateTime")
                 {
-                    ThrottleLock.HapticFeedback.VTime = int.Parse(combo.Value);
+                    ThrottleLock.HapticFeedback.VTime = int.Parse(slider.Value);
                 }
                 ThrottleLock.HapticFeedback.Vibrate();
             }

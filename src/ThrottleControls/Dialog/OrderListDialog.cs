@@ -55,20 +55,20 @@ namespace ThrottleControls.Dialog
             b.Text = option;
             b.Tag = p;
             
-            TLButton t = new TLButton();
-            t.Picture = RS.DropUp;
-            t.Tag = p;
-            t.Clicked += new MouseEventHandler(tlb1_Clicked);
+            TLButton up = new TLButton();
+            up.Picture = RS.DropUp;
+            up.Tag = p;
+            up.Clicked += new MouseEventHandler(up_Clicked);
 
-            TLButton s = new TLButton();
-            s.Picture = RS.DropDown;
-            s.Tag = p;
-            s.Clicked += new MouseEventHandler(tlb2_Clicked);
+            TLButton down = new TLButton();
+            down.Picture = RS.DropDown;
+            down.Tag = p;
+            down.Clicked += new MouseEventHandler(down_Clicked);
 
 
             p.Add(b);
-            p.Add(t);
-            p.Add(s);
+            p.Add(up);
+            p.Add(down);
             this.MainPanel.Add(p);
             p.Width = MainPanel.Width;
         }
@@ -77,7 +77,7 @@ namespace ThrottleControls.Dialog
         /// Moves the row one place down. The last row stays put, and Compact lays the rows out
         /// again.
         /// </summary>
-        private void tlb2_Clicked(object sender, MouseEventArgs e)
+        private void down_Clicked(object sender, MouseEventArgs e)
         {
             TLButton tlb = sender as TLButton;
             TLHorizontalPanel p = tlb.Tag as TLHorizontalPanel;
@@ -95,7 +95,7 @@ namespace ThrottleControls.Dialog
         /// <summary>
         /// Moves the row one place up. The first row stays put.
         /// </summary>
-        private void tlb1_Clicked(object sender, MouseEventArgs e)
+        private void up_Clicked(object sender, MouseEventArgs e)
         {
             TLButton tlb = sender as TLButton;
             TLHorizontalPanel p = tlb.Tag as TLHorizontalPanel;
